@@ -38,9 +38,14 @@ public static class Host
         cPage.ePage.PITCH_SELECT, cPage.ePage.TITLE_SCREEN,
     };
 
-    public static void Main()
+    // An optional argument names the platform to run as (a RuntimePlatform value); Android by default.
+    public static void Main(string[] args)
     {
         BuildScene();
+        if (args.Length > 0)
+        {
+            Application.platform = Enum.Parse<RuntimePlatform>(args[0]);
+        }
         string l_Line;
         while ((l_Line = Console.ReadLine()) != null)
         {
@@ -116,8 +121,9 @@ public static class Host
 
         // The world: the player (the title screen's model is made under it), pitches and cameras.
         GameObject player = Make("Player", null, false);
-        player.AddComponent<AudioSource>();
-        player.AddComponent<cIngameSound>().m_AvailableSounds = new[] { new AudioClip { name = "FOOTSTEP_RIGHT" }, new AudioClip { name = "FOOTSTEP_LEFT" } };
+        cIngameSound l_Footsteps = player.AddComponent<cIngameSound>();
+        l_Footsteps.m_AvailableSounds = new[] { new AudioClip { name = "FOOTSTEP_RIGHT" }, new AudioClip { name = "FOOTSTEP_LEFT" } };
+        player.AddComponent<AudioSource>().clip = l_Footsteps.m_AvailableSounds[0];
         l_Characters.m_CharacterModelParent = player.transform;
         l_Pitches.m_PitchModels = new[] { Make("Pitch_Classic", null, true), Make("Pitch_Beach", null, false) };
         l_Cameras.m_MainCamera = Make("MainCamera", null, true);
@@ -231,15 +237,16 @@ public static class Host
 
     static void Click(string name)
     {
-        // As the event system does: only an active, enabled and interactable button.
-        Button l_Button = Find(name).GetComponent<Button>();
+        // As the event system does: only an active, enabled and interactable button is touched and clicked.
+        GameObject l_Object = GameObject.Find(name);
+        Button l_Button = l_Object ? l_Object.GetComponent<Button>() : null;
         if (l_Button && l_Button.interactable)
         {
-            l_Button.onClick.Invoke();
+            EngineHost.Click(l_Button, cMasterManager.GetInstance().m_UIMAnager.m_UICamera);
         }
         else
         {
-            Console.WriteLine("[Host] " + name + " is not interactable");
+            Console.WriteLine("[Host] " + name + " is not an active, interactable button");
         }
     }
 

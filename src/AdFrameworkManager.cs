@@ -132,11 +132,11 @@ public class AdFrameworkManager : MonoBehaviour
 		
 		//Parse the message to see what they were actually given - iOS was"Currency: Gems, Amount: 25000", Android is "{"currency":"exact_gems","amount":"12"}"
 		//We're going to store this away
-		//Find the first quote
-		int firstQuote = message.IndexOf("\"");
+		//Find the first quote after the first colon, which opens the currency's value
+		int firstQuote = message.IndexOf("\"", message.IndexOf(":") + 1);
 		// This holds the length of the quoted text plus one, not a position. For
-		// {"currency":"exact_gems",...} the first quote is at 1, the next at 10, giving 9, and
-		// Substring(2, 8) gives "currency".
+		// {"currency":"exact_gems",...} the quote is at 12, the next at 23, giving 11, and
+		// Substring(13, 10) gives "exact_gems".
 		int secondQuote = message.IndexOf("\"", firstQuote + 1) - firstQuote;
 		
 		string currency = string.Empty;
@@ -153,10 +153,10 @@ public class AdFrameworkManager : MonoBehaviour
 			return;
 		}
 		
-		//2. Find the `:` and the `}` and parse in between
-		int semiColon = message.IndexOf(":");
-		// Again this is a length plus one. The amount spans from the first colon to the first
-		// closing brace.
+		//2. Find the last `:` and the `}` and parse in between
+		int semiColon = message.LastIndexOf(":");
+		// Again this is a length plus one. The amount spans from the last colon to the first
+		// closing brace, and its quotes are trimmed.
 		int lastCurly = message.IndexOf("}") - semiColon;
 		
 		string amount = string.Empty;
@@ -165,7 +165,7 @@ public class AdFrameworkManager : MonoBehaviour
 		{
 			// For the iOS text form with no brace, lastCurly is negative, Substring throws and no
 			// reward is stored.
-			amount = message.Substring(semiColon + 1, lastCurly - 1);
+			amount = message.Substring(semiColon + 1, lastCurly - 1).Trim('"');
 		}
 		catch
 		{
@@ -175,8 +175,8 @@ public class AdFrameworkManager : MonoBehaviour
 		
 		double numAmount = 0;
 		
-		// A quoted or otherwise non-numeric amount fails to parse and no reward is stored, but the
-		// queued state below is still cleared.
+		// A non-numeric amount fails to parse and no reward is stored, but the queued state below is
+		// still cleared.
 		if(double.TryParse(amount, out numAmount))
 		{
 			//Store it away

@@ -36,6 +36,11 @@ public static class Scene
     // and the native stand-ins', in the order they were written.
     public static string Output(params string[] lines)
     {
+        return Output(() => Run(lines));
+    }
+
+    public static string Output(Action action)
+    {
         int[] l_Pipe = new int[2];
         pipe(l_Pipe);
         int l_nSaved = dup(1);
@@ -47,7 +52,7 @@ public static class Scene
         var l_Text = System.Threading.Tasks.Task.Run(() => l_Reader.ReadToEnd());
         try
         {
-            Run(lines);
+            action();
         }
         finally
         {

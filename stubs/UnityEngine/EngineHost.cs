@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class EngineHost
     {
-        // Answers of the device's services (billing), delivered at the start of the next frame.
+        // Clicks and the device's services' answers (billing), delivered at the start of the next frame.
         internal static Queue<Action> ms_NextFrame = new Queue<Action>();
 
         public static void RunFrame(float deltaTime)
@@ -17,7 +17,7 @@ namespace UnityEngine
             Time.frameCount++;
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            while (ms_NextFrame.Count > 0)
+            for (int i = ms_NextFrame.Count; i > 0; --i)
             {
                 ms_NextFrame.Dequeue()();
             }
@@ -43,6 +43,14 @@ namespace UnityEngine
         public static void Touch(float x, float y)
         {
             Input.ms_Touch = new Touch { position = new Vector2(x, y), phase = TouchPhase.Began };
+        }
+
+        // The event system: a touch on the button's screen point, which clicks it early in the next frame.
+        public static void Click(UI.Button button, Camera camera)
+        {
+            Vector3 l_Point = camera.WorldToScreenPoint(button.transform.position);
+            Touch(l_Point.x, l_Point.y);
+            ms_NextFrame.Enqueue(button.onClick.Invoke);
         }
 
         public static void PressBack()

@@ -1,6 +1,7 @@
 /* Stand-in for the native ad plugin (not here). Plain: it prints each call with its arguments,
    keeps what a getter reads back (the settings JSON, the interstitial block time) and answers that
-   an ad is always ready and that none is on screen. It never calls the game back. */
+   an ad is always ready and that none is on screen unless a test puts one there. It never calls
+   the game back. */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -69,7 +70,10 @@ void _AdFramework_setBannerTransitionTimes(float showDuration, float hideDuratio
 int _AdFramework_showAdBanner(const char *location) { SAY("_AdFramework_showAdBanner(%s) -> 1", location); return 1; }
 void _AdFramework_hideAdBanner(void) { SAY("_AdFramework_hideAdBanner()"); }
 void _AdFramework_setDeviceOrientation(int portrait) { SAY("_AdFramework_setDeviceOrientation(%d)", portrait); }
-int _AdFramework_isActive(void) { SAY("_AdFramework_isActive() -> 0"); return 0; }
+/* Only a test's own call puts an ad on screen. */
+static int s_active;
+void _AdFramework_test_setActive(int active) { s_active = active; }
+int _AdFramework_isActive(void) { SAY("_AdFramework_isActive() -> %d", s_active); return s_active; }
 void _AdFramework_paymentMade(int value) { SAY("_AdFramework_paymentMade(%d)", value); }
 void _AdFramework_iap_ad_playBillingResolution(int code) { SAY("_AdFramework_iap_ad_playBillingResolution(%d)", code); }
 void _AdFramework_iap_ad_otherResolution(int resolution) { SAY("_AdFramework_iap_ad_otherResolution(%d)", resolution); }
