@@ -13,8 +13,25 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string m_Name;
         internal bool m_Destroyed;
+
+        // A component goes by its object's name.
+        public string name
+        {
+            get { return this is Component ? ((Component)this).gameObject.name : m_Name; }
+            set
+            {
+                if (this is Component)
+                {
+                    ((Component)this).gameObject.name = value;
+                }
+                else
+                {
+                    m_Name = value;
+                }
+            }
+        }
 
         // A destroyed object compares equal to null and tests false, as in the engine.
         public static implicit operator bool(Object obj)
