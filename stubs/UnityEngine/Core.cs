@@ -17,8 +17,6 @@ namespace UnityEngine
             this.x = x;
             this.y = y;
         }
-
-        public override string ToString() { return "(" + x + ", " + y + ")"; }
     }
 
     public struct Vector3
@@ -122,7 +120,7 @@ namespace UnityEngine
     {
         public static int NameToLayer(string layerName)
         {
-            return layerName == "UI" ? 5 : layerName == "Default" ? 0 : -1;
+            return layerName == "UI" ? 5 : -1;
         }
     }
 
