@@ -31,7 +31,6 @@ public class cCharacterManager : MonoBehaviour
     const string EQUIPPED_CHARACTER_KEY = "EquippedCharacter";
 
     GameObject m_CharacterModel = null;
-    int m_nNumUnlockedCharacters = 0;
     bool m_bWaitingForPurchase = false;
     bool m_bInCharacterScreen = false;
     cCharacterSelectScreen m_PurchaseScreen = null;
@@ -50,14 +49,10 @@ public class cCharacterManager : MonoBehaviour
     //------------------------------------------------------------------------------------
     public void RecalculateNumUnlockedCharacters()
     {
-        m_nNumUnlockedCharacters = 0;
+        // A character is unlocked while the store holds it.
         for (int i = 0; i < m_Characters.Length; ++i)
         {
             m_Characters[i].m_Unlocked = cMasterManager.GetInstance().m_StoreManager.GetItemBalance(m_Characters[i].m_SoomlaID) > 0;
-            if (m_Characters[i].m_Unlocked)
-            {
-                m_nNumUnlockedCharacters++;
-            }
         }
     }
 

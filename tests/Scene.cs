@@ -41,12 +41,13 @@ public static class Scene
 
     public static string Output(Action action)
     {
+        // The console is opened before standard output is redirected, or it would hold the pipe open.
+        TextWriter l_Console = Console.Out;
         int[] l_Pipe = new int[2];
         pipe(l_Pipe);
         int l_nSaved = dup(1);
         dup2(l_Pipe[1], 1);
         close(l_Pipe[1]);
-        TextWriter l_Console = Console.Out;
         Console.SetOut(new StreamWriter(new FileStream(new SafeFileHandle(1, false), FileAccess.Write, 1)) { AutoFlush = true });
         StreamReader l_Reader = new StreamReader(new FileStream(new SafeFileHandle(l_Pipe[0], true), FileAccess.Read, 1));
         var l_Text = System.Threading.Tasks.Task.Run(() => l_Reader.ReadToEnd());
@@ -60,6 +61,7 @@ public static class Scene
             dup2(l_nSaved, 1);
             close(l_nSaved);
         }
+        Assert.True(l_Text.Wait(30000), "standard output was held open");
         return l_Text.Result;
     }
 
