@@ -57,7 +57,7 @@ public static class Host
     {
         EngineHost.Reset();
 
-        // Master object: every manager, the audio manager, the plugin bridges and the remote data.
+        // Master object: every manager, the audio manager, the analytics bridge and the remote data.
         GameObject master = Make("Master", null, false);
         cMasterManager l_Master = master.AddComponent<cMasterManager>();
         master.AddComponent<cUIManager>();
@@ -78,7 +78,10 @@ public static class Host
         l_Audio.m_SoundSource = Make("Sounds", master, true).AddComponent<AudioSource>();
         l_Audio.m_Sounds = new[] { new AudioClip { name = "BUTTON_PRESS" }, new AudioClip { name = "CHARACTER_SELECT_LEFT_RIGHT" } };
 
-        AdFrameworkInterface l_Ads = master.AddComponent<AdFrameworkInterface>();
+        // The ad bridge has an object of its own: the plugin sends it DrainMessageQueue, and its
+        // callbacks go to Master, where they reach the manager alone.
+        GameObject adFramework = Make("AdFramework", null, false);
+        AdFrameworkInterface l_Ads = adFramework.AddComponent<AdFrameworkInterface>();
         l_Ads.m_Android_FyberAppID = "android-fyber-app-id";
         l_Ads.m_Android_FyberToken = "android-fyber-token";
         l_Ads.m_Android_AdMobIAPUnitID = "android-admob-iap-unit";
@@ -194,7 +197,7 @@ public static class Host
         l_Screen.m_RotationDelay = 1.0f;
 
         // Awake and OnEnable run as each part of the scene comes up, the master object first.
-        foreach (GameObject root in new[] { master, uiCamera, canvas, player })
+        foreach (GameObject root in new[] { master, adFramework, uiCamera, canvas, player })
         {
             root.SetActive(true);
         }

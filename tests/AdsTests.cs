@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using ElneRex.RemoteData;
 using UnityEngine;
 using Xunit;
@@ -7,14 +8,14 @@ public class AdFrameworkInterfaceTests
     [Fact]
     public void TheFirstInstanceLinksTheCoreAndInitsThePluginASecondDestroysItself()
     {
-        Assert.Contains("[FatAppTrunk] clientAwake\n[UnityAdFramework] _AdFramework_init(Master, android-fyber-app-id, android-fyber-token, android-admob-iap-unit)\n" +
+        Assert.Contains("[FatAppTrunk] clientAwake\n[UnityAdFramework] _AdFramework_init(AdFramework, android-fyber-app-id, android-fyber-token, android-admob-iap-unit)\n" +
             "[UnityAdFramework] _AdFramework_setRewardCallbacks(Master, RewardQueuedCallBack, RewardGivenCallBack, SetPaymentMade, AdvertHasAudioCallBack)",
             Scene.Output(() => Scene.Start()));
 
         GameObject l_Second = new GameObject("Second");
         Assert.DoesNotContain("_AdFramework_init", Scene.Output(() => l_Second.AddComponent<AdFrameworkInterface>()));
         Assert.False(l_Second);
-        Assert.Same(Scene.Find("Master").GetComponent<AdFrameworkInterface>(), AdFrameworkInterface.GetInstance());
+        Assert.Same(Scene.Find("AdFramework").GetComponent<AdFrameworkInterface>(), AdFrameworkInterface.GetInstance());
     }
 
     [Fact]
@@ -52,7 +53,7 @@ public class AdFrameworkInterfaceTests
             l_Ads.SetInterstitialBlockTime(45);
             Assert.Equal(45, l_Ads.GetInterstitialBlockTime());
             l_Ads.SetInterstitialBlockTime(0);
-            Scene.Run("send Master DrainMessageQueue");
+            Scene.Run("send AdFramework DrainMessageQueue");
         });
         foreach (string l_Call in new[] { "showOfferWall(Wall)", "canShowOfferWall(Wall)", "showAdBanner(Title)", "showRewardedVideo(Video, exact_gems)",
             "canShowRewardedVideo(Video)", "showInterstitial(Results)", "canShowInterstitial(Results)", "getInterstitialAvailableTime(Results)",
@@ -149,10 +150,12 @@ public class AdFrameworkManagerTests
         {
             Assert.True(l_Manager.CanShowInterstitial("Results") && l_Manager.CanShowRewardedVideo("Video") && l_Manager.ShowRewardedVideo("Video", "exact_gems"));
             Assert.False(l_Manager.IsActive());
-            l_Manager.SetPaymentMade();
         });
         Assert.Contains("_AdFramework_showRewardedVideo(Video, exact_gems) -> 1", l_Output);
-        Assert.Contains("_AdFramework_paymentMade(1)", l_Output);
+
+        // The plugin's purchase message goes to the callback object, where only the manager takes it.
+        l_Output = Scene.Output("send Master SetPaymentMade 1");
+        Assert.Equal("(1)", Assert.Single(Regex.Matches(l_Output, @"_AdFramework_paymentMade(\(.*\))")).Groups[1].Value);
     }
 }
 
