@@ -174,8 +174,7 @@ public class cCharacterSelectScreen : MonoBehaviour
     //------------------------------------------------------------------------------------
     void OnEnable()
     {
-        // Without a store manager the screen is not set up at all, and Update would run against an
-        // empty character list.
+        // Without a store manager the screen is not set up at all, and Update skips it.
         if (cMasterManager.GetInstance().m_StoreManager == null)
         {
             return;
@@ -225,6 +224,11 @@ public class cCharacterSelectScreen : MonoBehaviour
 
     void Update()
     {
+        if (!m_HasBeenSetup)
+        {
+            return;
+        }
+
         int l_nIndex = FindNearest();
         if (l_nIndex != m_LastNearest)
         {

@@ -97,7 +97,7 @@ public class cPage : MonoBehaviour
         for (int i = 0; i < m_Buttons.Length; ++i)
         {
             // Buttons stay disabled until the animation calls TransitionInComplete. A page with no
-            // Animator never re-enables them here.
+            // Animator has no transition and re-enables them straight away below.
             m_Buttons[i].SetInteractable(false);
         }
 
@@ -107,6 +107,11 @@ public class cPage : MonoBehaviour
             m_Animator.SetTrigger("TransitionIn");
             m_bIsTransitioningIN = true;
             m_bIsTransitioningOUT = false;
+        }
+        else
+        {
+            // no animator to transition in so just enable the buttons.
+            TransitionInComplete();
         }
 
         m_nShownCount++;

@@ -46,6 +46,13 @@ public class CharacterSelectTests
     }
 
     [Fact]
+    public void WithoutAStoreTheScreenIsNotSetUpAndDoesNotRun()
+    {
+        Scene.Start().m_StoreManager = null;
+        Assert.DoesNotContain("exception", Scene.Output("click CHARACTER_SELECT_ENTER", "frame 2"));
+    }
+
+    [Fact]
     public void TheArrowsMoveOneCharacterPlayTheirSoundAndHideAtTheEnds()
     {
         Open();

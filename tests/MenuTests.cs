@@ -21,6 +21,11 @@ public class PageTests
         Assert.False(l_UI.IsTransitioning());
         Assert.Equal(1, l_UI.GetPageShownCount(cPage.ePage.SETTINGS_SCREEN));
         Assert.Equal(0, l_UI.GetPageShownCount(cPage.ePage.CREDITS_SCREEN));
+
+        // A page with no Animator has no transition, so its buttons come on at once.
+        Object.DestroyImmediate(Scene.Find("CREDITS_SCREEN").GetComponent<Animator>());
+        l_UI.ShowPage(cPage.ePage.CREDITS_SCREEN);
+        Assert.True(Scene.Find("CREDITS_SCREEN_LEAVE").GetComponent<Button>().interactable);
     }
 
     [Fact]
