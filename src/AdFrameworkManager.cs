@@ -96,7 +96,7 @@ public class AdFrameworkManager : MonoBehaviour
 			Debug.Log("Registering for remote data callback");
 			// The handler subscribes to a static event and is never removed, so it stays
 			// subscribed for the life of the app.
-			cRemoteData.OnRemoteDataProcessed += new System.Action<cRemoteData, string>(this.OnRemoteDataProcessed);
+			cRemoteData.OnRemoteDataProcessed += OnRemoteDataProcessed;
 			//Do this now as well - just in case!
 			UpdateAdFrameworkWithNewData();
 		}
@@ -153,11 +153,11 @@ public class AdFrameworkManager : MonoBehaviour
 			return;
 		}
 		
-		//2. Find the last `:` and the `}` and parse in between
-		int semiColon = message.LastIndexOf(":");
+		//Find the last `:` and the `}` and parse in between
+		int lastColon = message.LastIndexOf(":");
 		// Again this is a length plus one. The amount spans from the last colon to the first
 		// closing brace, and its quotes are trimmed.
-		int lastCurly = message.IndexOf("}") - semiColon;
+		int lastCurly = message.IndexOf("}") - lastColon;
 		
 		string amount = string.Empty;
 		
@@ -165,7 +165,7 @@ public class AdFrameworkManager : MonoBehaviour
 		{
 			// For the iOS text form with no brace, lastCurly is negative, Substring throws and no
 			// reward is stored.
-			amount = message.Substring(semiColon + 1, lastCurly - 1).Trim('"');
+			amount = message.Substring(lastColon + 1, lastCurly - 1).Trim('"');
 		}
 		catch
 		{
@@ -198,7 +198,7 @@ public class AdFrameworkManager : MonoBehaviour
 	public void AdvertHasAudioCallBack(string message)
 	{
 		// Only the exact string "1" means the advert has audio; any other value means it does not.
-		m_AdHasAudio = message == "1" ? true : false;
+		m_AdHasAudio = message == "1";
 	}
 	
 	public bool DoesAdvertHaveAudio()
