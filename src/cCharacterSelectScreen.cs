@@ -108,7 +108,7 @@ public class cCharacterSelectScreen : MonoBehaviour
         {
             // Instantiate character.
             cCharacterManager.cCharacterItem l_CharacterItem = cMasterManager.GetInstance().m_CharacterManager.m_Characters[i];
-            GameObject l_CharacterInstance = Instantiate(l_CharacterItem.m_CharacterPrefab) as GameObject;
+            GameObject l_CharacterInstance = Instantiate(l_CharacterItem.m_CharacterPrefab);
             // A skipped character leaves m_Characters shorter than the manager's list, and every
             // index shared between the two lists then points at a different character.
             if (l_CharacterInstance == null)
@@ -151,7 +151,7 @@ public class cCharacterSelectScreen : MonoBehaviour
 
 
             // Create lock icon.
-            GameObject l_LockIconInstance = Instantiate(m_LockIcon) as GameObject;
+            GameObject l_LockIconInstance = Instantiate(m_LockIcon);
             if (l_LockIconInstance != null)
             {
                 Transform t = l_LockIconInstance.transform;
@@ -323,7 +323,7 @@ public class cCharacterSelectScreen : MonoBehaviour
         {
             // Calc percentage from centre.
             float l_fPosition = l_Cam.WorldToScreenPoint(m_Characters[i].transform.position).x;
-            float l_fDistFromCentre = Mathf.Abs(l_fPosition - (float)(l_nScreenWidth / 2.0f));
+            float l_fDistFromCentre = Mathf.Abs(l_fPosition - l_nScreenWidth / 2.0f);
             // This is 0 at screen centre and 1 at a screen edge. For example, on a 1080-wide
             // screen a character at x=756 is (756-540)/540 = 0.4 from centre.
             float l_fPercentage = l_fDistFromCentre / (l_nScreenWidth / 2.0f);
@@ -421,8 +421,8 @@ public class cCharacterSelectScreen : MonoBehaviour
         obj.layer = newLayer;
 
         Transform t = obj.transform;
-        int cCount = t.childCount;
-        for (int i = 0; i < cCount; i++)
+        int childCount = t.childCount;
+        for (int i = 0; i < childCount; i++)
         {
             Transform child = t.GetChild(i);
             if (child != null)
@@ -556,21 +556,21 @@ public class cCharacterSelectScreen : MonoBehaviour
         {
 
             float l_fPercentage = (float)m_Target / (float)(m_Characters.Count - 1);
-            float l_fPercentage_2 = 1.0f / (m_Characters.Count - 1);
+            float l_fSnapThreshold = 1.0f / (m_Characters.Count - 1);
             // For a drag that already changed character, this adds one more step only if the
             // scroll is over a quarter of a step past that character. With 5 characters that is
             // 0.25 × 0.25 = 0.0625 normalised.
-            l_fPercentage_2 *= 0.25f;
+            l_fSnapThreshold *= 0.25f;
             if (m_ScrollRect.velocity.x < 0)
             {
-                if (l_fPercentage < m_ScrollRect.horizontalNormalizedPosition - l_fPercentage_2)
+                if (l_fPercentage < m_ScrollRect.horizontalNormalizedPosition - l_fSnapThreshold)
                 {
                     m_Target++;
                 }
             }
             else if (m_ScrollRect.velocity.x > 1)
             {
-                if (l_fPercentage > m_ScrollRect.horizontalNormalizedPosition + l_fPercentage_2)
+                if (l_fPercentage > m_ScrollRect.horizontalNormalizedPosition + l_fSnapThreshold)
                 {
                     m_Target--;
                 }
@@ -622,8 +622,7 @@ public class cCharacterSelectScreen : MonoBehaviour
     {
         // Dividing by TotalWidth gives NaN or infinity when there is only one character, because
         // TotalWidth is 0.
-        float l_fPercentage = m_Characters[Index].GetComponent<Transform>().localPosition.x / m_TotalWidth;
-        return l_fPercentage;
+        return m_Characters[Index].GetComponent<Transform>().localPosition.x / m_TotalWidth;
     }
 
     //------------------------------------------------------------------------------------
